@@ -47,7 +47,9 @@ namespace ToolboxManager71
                     }
                 }
 
-                Type ToolType = System.Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
+                // DTE_TYPE, when set, names a class to use in place of Visual Studio, e.g. "VisualStudio.DTE, VisualStudio".
+                string dteType = Environment.GetEnvironmentVariable("DTE_TYPE");
+                Type ToolType = dteType != null ? System.Type.GetType(dteType, true) : System.Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
                 EnvDTE.DTE objDTE = System.Activator.CreateInstance(ToolType) as EnvDTE.DTE;
                 EnvDTE.Window tbWindow = objDTE.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");
                 EnvDTE.ToolBox tb = (EnvDTE.ToolBox) tbWindow.Object;
