@@ -11,6 +11,7 @@ namespace ToolboxManager71
         [STAThread]
         static void Main(string[] args)
         {
+            EnvDTE.DTE objDTE = null;
             try
             {
                 // parse the command line params
@@ -47,10 +48,10 @@ namespace ToolboxManager71
                     }
                 }
 
-                // DTE_TYPE, when set, names a class to use in place of Visual Studio, e.g. "VisualStudio.DTE, VisualStudio".
+                // DTE_TYPE, when set, names a class to use in place of Visual Studio.
                 string dteType = Environment.GetEnvironmentVariable("DTE_TYPE");
                 Type ToolType = dteType != null ? System.Type.GetType(dteType, true) : System.Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
-                EnvDTE.DTE objDTE = System.Activator.CreateInstance(ToolType) as EnvDTE.DTE;
+                objDTE = System.Activator.CreateInstance(ToolType) as EnvDTE.DTE;
                 EnvDTE.Window tbWindow = objDTE.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");
                 EnvDTE.ToolBox tb = (EnvDTE.ToolBox) tbWindow.Object;
                 EnvDTE.ToolBoxTabs tabs = tb.ToolBoxTabs;
@@ -139,6 +140,7 @@ namespace ToolboxManager71
             catch(Exception exc1)
             {
                  Console.WriteLine("Error. {0}", exc1.Message);
+                 if (objDTE != null) objDTE.Quit();
             }
 
         }

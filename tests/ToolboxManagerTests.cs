@@ -8,7 +8,6 @@ namespace ToolboxManager71.Tests
 {
     public class Gauge : Component { }
 
-    // One class, so that the tests, which share the environment and the current folder, run one at a time.
     public class ToolboxManagerTests
     {
         public ToolboxManagerTests()
@@ -56,6 +55,8 @@ namespace ToolboxManager71.Tests
             string assembly = typeof(Gauge).Assembly.Location;
             Assert.Contains("Adding " + assembly + "...", Run("-t:Tab", "-a:" + assembly));
             Assert.Equal(new[] { "Tab\tPointer\tGauge" }, Toolbox);
+            Assert.Contains("Error. ", Run("-t:Tab", "-a:Missing.dll"));
+            Assert.False(VisualStudio.DTE.Running);
         }
 
         [Fact]

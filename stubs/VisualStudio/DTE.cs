@@ -12,9 +12,11 @@ namespace VisualStudio;
 
 public class DTE : EnvDTE.DTE
 {
+    public static bool Running;
+    public DTE() => Running = true;
     public Windows Windows { get; } = new ToolWindow();
     public void ExecuteCommand(string CommandName, string CommandArgs) { }
-    public void Quit() { }
+    public void Quit() => Running = false;
     EnvDTE.DTE EnvDTE.DTE.DTE => null;
     public object GetObject(string Name) => null;
     public wizardResult LaunchWizard(string VSZFile, ref object[] ContextParams) => default;
