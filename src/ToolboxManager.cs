@@ -52,7 +52,7 @@ namespace ToolboxManager71
                 string dteType = Environment.GetEnvironmentVariable("DTE_TYPE");
                 Type ToolType = dteType != null ? System.Type.GetType(dteType, true) : System.Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
                 objDTE = System.Activator.CreateInstance(ToolType) as EnvDTE.DTE;
-                EnvDTE.Window tbWindow = objDTE.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}");
+                EnvDTE.Window tbWindow = objDTE.Windows.Item(EnvDTE.Constants.vsWindowKindToolbox);
                 EnvDTE.ToolBox tb = (EnvDTE.ToolBox) tbWindow.Object;
                 EnvDTE.ToolBoxTabs tabs = tb.ToolBoxTabs;
                 EnvDTE.ToolBoxTab aTab = null;
