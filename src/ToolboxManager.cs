@@ -137,9 +137,9 @@ namespace ToolboxManager71
                 tbWindow.Close(EnvDTE.vsSaveChanges.vsSaveChangesYes);
                 objDTE.Quit();
             }
-            catch(Exception exc1)
+            catch(Exception exc)
             {
-                 Console.WriteLine("Error. {0}", exc1.Message);
+                 Console.WriteLine("Error. {0}", exc.Message);
                  if (objDTE != null) objDTE.Quit();
             }
 
